@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine, which cannot be had here: not the engine, only what this project calls.
+namespace UnityEngine
+{
+    public enum ThreadPriority
+    {
+        Low,
+        BelowNormal,
+        Normal,
+        High,
+    }
+}

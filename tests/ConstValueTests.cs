@@ -1,0 +1,42 @@
+using Xunit;
+
+public class ConstValueTests : EngineTest
+{
+    [Fact]
+    public void ResolvesLiteralsConstantsUserDataHexAndExpressions()
+    {
+        constValue.AddConst("CV_A", "3");
+        constValue.AddConst("CV_A", "9");
+        constValue.AddConst("CV_B", "(4)");
+        userDataUtil.setValue("CV_SAVED", "set", "12");
+
+        Assert.Equal(-5, constValue.GetIntValue("-5"));
+        Assert.Equal(3, constValue.GetIntValue("CV_A"));
+        Assert.Equal(12, constValue.GetIntValue("CV_SAVED"));
+        Assert.Equal(31, constValue.GetIntValue("0x1F"));
+        Assert.Equal(11, constValue.GetIntValue("CV_A+2*(CV_B)"));
+        Assert.Equal("3", constValue.GetMarcoString("CV_A"));
+        Assert.Equal("12", constValue.GetMarcoString("CV_SAVED"));
+        Assert.Equal("", constValue.GetMarcoString("CV_NONE"));
+    }
+
+    [Fact]
+    public void RgbAndMalformedTextGiveZero()
+    {
+        Assert.Equal(0, constValue.GetIntValue("RGB(1,2,3)"));
+        Assert.Equal(0, constValue.GetIntValue("2*(3"));
+        Assert.Equal(0, constValue.GetIntValue("CV_UNKNOWN+1"));
+    }
+
+    [Fact]
+    public void CalculationKeepsPrecedenceParenthesesAndUnaryMinus()
+    {
+        Assert.Equal(14, constValue.GetIntValue("2+3*4"));
+        Assert.Equal(20, constValue.GetIntValue("(2+3)*4"));
+        Assert.Equal(-6, constValue.GetIntValue("-(1+2)*2"));
+        Assert.Equal(1, constValue.GetIntValue("10-6-3"));
+        Assert.Equal(7, constValue.GetIntValue("79/10"));
+        Assert.Equal("7.9", StringCalculation.Calculation("79/10"));
+        Assert.Equal(3, constValue.GetIntValue("1.5*2"));
+    }
+}
