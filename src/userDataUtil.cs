@@ -131,11 +131,10 @@ public static class userDataUtil
     public static void getAllFlag(ref string text1, ref string text2, ref string text3, ref string text4, ref string text5)
     {
         string[] texts = { "", "", "", "", "" };
-        int perText = (singleData.Count + texts.Length - 1) / texts.Length;
         int i = 0;
         foreach (KeyValuePair<string, int> pair in singleData)
         {
-            texts[i / perText] += pair.Key + "=" + pair.Value + "\n";
+            texts[i * texts.Length / singleData.Count] += pair.Key + "=" + pair.Value + "\n";
             i++;
         }
         text1 = texts[0];

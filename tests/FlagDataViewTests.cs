@@ -25,9 +25,10 @@ public class FlagDataViewTests : EngineTest
         userDataUtil.setValue("F_B", "set", "-7");
         userDataUtil.setValue("F_C", "set", "16");
         userDataUtil.setValue("F_D", "set", "4");
+        userDataUtil.setValue("F_E", "set", "5");
         viewer.SwitchOnOff();
         Assert.True(viewer.isOn());
-        string[] expected = { "F_A=3\n", "F_B=-7\n", "F_C=16\n", "F_D=4\n", "F_PICK=1\n" };
+        string[] expected = { "F_A=3\nF_B=-7\n", "F_C=16\n", "F_D=4\n", "F_E=5\n", "F_PICK=1\n" };
         for (int i = 0; i < 5; i++)
         {
             Assert.Equal(expected[i], texts[i].GetComponent<Text>().text);
@@ -35,6 +36,6 @@ public class FlagDataViewTests : EngineTest
         userDataUtil.setValue("F_A", "set", "8");
         viewer.SwitchOnOff();
         Assert.False(viewer.isOn());
-        Assert.Equal("F_A=8\n", texts[0].GetComponent<Text>().text);
+        Assert.Equal("F_A=8\nF_B=-7\n", texts[0].GetComponent<Text>().text);
     }
 }
