@@ -393,7 +393,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         pan = CheckPanRange(pan);
 
         audio.panStereo = pan / 15;
-        PanCorBGM[channel] = StartCoroutine(CorPanBGMVolume(channel, audio, pan, time));
+        PanCorBGM[channel] = StartCoroutine(CorPanBGMVolume(channel, audio, pan / 15, time));
     }
     private IEnumerator CorPanBGMVolume(int channel, AudioSource contAudio, float targetPan, float time)
     {
@@ -545,7 +545,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         pan = CheckPanRange(pan);
 
         audio.panStereo = pan / 15;
-        PanCorSE[channel] = StartCoroutine( CorPanSEVolume(channel, audio, pan, time));
+        PanCorSE[channel] = StartCoroutine( CorPanSEVolume(channel, audio, pan / 15, time));
     }
     // SEのパンを変更する
     private IEnumerator CorPanSEVolume(int channel, AudioSource contAudio, float targetPan, float time)
@@ -670,7 +670,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         pan = CheckPanRange(pan);
 
         audio.panStereo = pan / 15;
-        PanCorVoice[channel] = StartCoroutine(CorPanVoiceVolume(channel, audio, pan, time));
+        PanCorVoice[channel] = StartCoroutine(CorPanVoiceVolume(channel, audio, pan / 15, time));
     }
     private IEnumerator CorPanVoiceVolume(int channel, AudioSource contAudio, float targetPan, float time)
     {
