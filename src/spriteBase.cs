@@ -539,6 +539,7 @@ public class spriteBase : Image
         if (isIn == true)
         {
             color = new Color(color.r, color.g, color.b, 0.0f);
+            alpha = 0.0f;
             // A fade-in always starts from alpha 0. E.g. goal 1.0 over 0.5 seconds rises 2.0 per
             // second.
             fixAlpha = goalRate / time;
