@@ -1,3 +1,5 @@
+using System.IO;
+using System.Xml.Serialization;
 using UnityEngine;
 
 /// <summary>
@@ -12,5 +14,15 @@ public abstract class EngineTest
         userDataUtil.clearSingleData();
         inputEvent.stopUpdate = false;
         scriptPlayer.pause = false;
+    }
+
+    /// <summary>
+    /// Saves data as the game reads it back: XML in PlayerPrefs under its key.
+    /// </summary>
+    protected static void Save<T>(string key, T data)
+    {
+        StringWriter xml = new StringWriter();
+        new XmlSerializer(typeof(T)).Serialize(xml, data);
+        PlayerPrefs.SetString(key, xml.ToString());
     }
 }

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
-using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -18,13 +16,6 @@ public class SoundManagerTests : EngineTest
     {
         FieldInfo list = typeof(SoundManager).GetField("m_" + kind + "CompList", BindingFlags.NonPublic | BindingFlags.Instance);
         return ((List<AudioSource>)list.GetValue(SoundManager.Instance))[channel];
-    }
-
-    private static void SaveOptions(userDataUtil.OptionData data)
-    {
-        StringWriter xml = new StringWriter();
-        new XmlSerializer(typeof(userDataUtil.OptionData)).Serialize(xml, data);
-        PlayerPrefs.SetString(userDataUtil.OPTION_SAVEDATA_KEY, xml.ToString());
     }
 
     [Fact]
@@ -93,7 +84,7 @@ public class SoundManagerTests : EngineTest
         Assert.False(sm.IsVoicePlaying(0));
         Assert.Equal(1f, Src("BGM", 0).volume, 3);
 
-        SaveOptions(new userDataUtil.OptionData { isBGMSoftWhenVoicePlaying = false });
+        Save(userDataUtil.OPTION_SAVEDATA_KEY, new userDataUtil.OptionData { isBGMSoftWhenVoicePlaying = false });
         sm.PlayVoice("SYS_VOICE_01", true);
         EngineHost.Step();
         Assert.True(sm.IsVoicePlaying(0));
@@ -103,12 +94,12 @@ public class SoundManagerTests : EngineTest
     [Fact]
     public void VolumesFollowOptionsClampsAndMutes()
     {
-        SaveOptions(new userDataUtil.OptionData { BGMVolumeLV = 4, SEVolumeLV = 6, VoiceVolumeLV = 2 });
+        Save(userDataUtil.OPTION_SAVEDATA_KEY, new userDataUtil.OptionData { BGMVolumeLV = 4, SEVolumeLV = 6, VoiceVolumeLV = 2 });
         SoundManager sm = NewManager();
         Assert.Equal(0.5f, Src("BGM", 0).volume, 3);
         Assert.Equal(0.7f, Src("SE", 1).volume, 3);
         Assert.Equal(0.3f, Src("Voice", 0).volume, 3);
-        SaveOptions(new userDataUtil.OptionData { BGMVolumeLV = 0, SEVolumeLV = 3, VoiceVolumeLV = 8 });
+        Save(userDataUtil.OPTION_SAVEDATA_KEY, new userDataUtil.OptionData { BGMVolumeLV = 0, SEVolumeLV = 3, VoiceVolumeLV = 8 });
         sm.UpdateSettingVolume();
         EngineHost.Step();
         Assert.Equal(0.1f, Src("BGM", 0).volume, 3);

@@ -1,6 +1,4 @@
-using System.IO;
 using System.Reflection;
-using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -93,9 +91,7 @@ public class TitleTests : EngineTest
     {
         userDataUtil.AllData all = new userDataUtil.AllData();
         all.endingAlbumFlags.Add("SSF_END_32");
-        StringWriter xml = new StringWriter();
-        new XmlSerializer(typeof(userDataUtil.AllData)).Serialize(xml, all);
-        PlayerPrefs.SetString(userDataUtil.ALL_SAVEDATA_KEY, xml.ToString());
+        Save(userDataUtil.ALL_SAVEDATA_KEY, all);
         TitleScene scene = Open();
         Assert.Equal("title_bg_1", scene.background.sprite.name);
         EngineHost.Run(46f);
@@ -222,9 +218,7 @@ public class TitleTests : EngineTest
     {
         userDataUtil.OptionData option = new userDataUtil.OptionData();
         option.BGMVolumeLV = 4;
-        StringWriter xml = new StringWriter();
-        new XmlSerializer(typeof(userDataUtil.OptionData)).Serialize(xml, option);
-        PlayerPrefs.SetString(userDataUtil.OPTION_SAVEDATA_KEY, xml.ToString());
+        Save(userDataUtil.OPTION_SAVEDATA_KEY, option);
         TitleScene scene = Open();
         EngineHost.Run(44f);
         Assert.True(SoundManager.Instance.IsBGMPlaying(0));
