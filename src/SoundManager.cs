@@ -369,11 +369,11 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         // 現在の音量を、指定された目標の音量に変更する
         if (time > 0)
         {
-            float fixVol = (targetVol - contAudio.volume) / time;
+            float fixVol = (GetCalculateBGMVolume() * targetVol / 100 - contAudio.volume) / time;
             float timer = 0.0f;
             while (timer < time)
             {
-                contAudio.volume += GetCalculateBGMVolume() * fixVol * Time.deltaTime;
+                contAudio.volume += fixVol * Time.deltaTime;
                 timer += Time.deltaTime;
                 yield return null;
             }
@@ -523,11 +523,11 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         // 現在の音量を、指定された目標の音量に変更する
         if (time > 0)
         {
-            float fixVol = (targetVol - contAudio.volume) / time;
+            float fixVol = (GetCalculateSEVolume() * targetVol / 100 - contAudio.volume) / time;
             float timer = 0.0f;
             while (timer < time)
             {
-                contAudio.volume += GetCalculateSEVolume() * fixVol * Time.deltaTime;
+                contAudio.volume += fixVol * Time.deltaTime;
                 timer += Time.deltaTime;
                 yield return null;
             }
@@ -572,7 +572,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     public void PlaySEAutoChannel(string filename, bool loop = false, bool i_isOverwride = true)
     {
         // Picks the highest-numbered idle channel. When all channels are busy, channel 0 is
-        // stopped and reused.
+        // stopped and reused, or nothing plays if i_isOverwride is false.
         int channel = 0;
         for (int i = 0; i < m_SECompList.Count; ++i)
         {
@@ -581,6 +581,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
                 channel = i;
             }
          }
+        if (!i_isOverwride && m_SECompList[channel].isPlaying) return;
 
         m_SECompList[channel].Stop();
         m_SECompList[channel].clip = assetLoader.getAudioClip(filename, PathDef.SEPath);
@@ -648,11 +649,11 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         // 現在の音量を、指定された目標の音量に変更する
         if (time > 0)
         {
-            float fixVol = (targetVol - contAudio.volume) / time;
+            float fixVol = (GetCalculateVoiceVolume() * targetVol / 100 - contAudio.volume) / time;
             float timer = 0.0f;
             while (timer < time)
             {
-                contAudio.volume += GetCalculateVoiceVolume() * fixVol * Time.deltaTime;
+                contAudio.volume += fixVol * Time.deltaTime;
                 timer += Time.deltaTime;
                 yield return null;
             }
@@ -734,8 +735,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         }
 
 
-        // If the channel is still sounding, Play is skipped, yet clip and m_nowPlayngVoice already
-        // hold the new file.
+        // A new clip has stopped the channel. If it still sounds with the same clip, Play is
+        // skipped.
         if (audio.isPlaying == false)
         {
             act.Invoke();

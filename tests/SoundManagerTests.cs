@@ -29,9 +29,10 @@ public class SoundManagerTests : EngineTest
         Assert.Equal(2f, bgm.time);
         Assert.Equal("BGM01", bgm.clip.name);
         Assert.Equal("BGM01", sm.GetPlayingBGM());
-        bgm.time = 100f;
-        EngineHost.Step();
-        Assert.Equal(3.1442f + 1 / 60f, bgm.time, 3);
+        EngineHost.Run(48f);
+        Assert.Equal(50f, bgm.time, 1);
+        EngineHost.Run(49.2f);
+        Assert.InRange(bgm.time, 3.1442f, 3.2442f);
         sm.ReplayBGM();
         Assert.Equal(0f, bgm.time);
         EngineHost.Run(4.5f);
@@ -65,6 +66,9 @@ public class SoundManagerTests : EngineTest
         Assert.Equal("SYS_CLICK", Src("SE", 1).clip.name);
         Assert.Equal("SYS_CANCEL", Src("SE", 0).clip.name);
         Assert.True(sm.IsSEPlaying(0) && sm.IsSEPlaying(1));
+        sm.PlaySEAutoChannel("SYS_CURSOR", false, false);
+        Assert.Equal("SYS_CANCEL", Src("SE", 0).clip.name);
+        Assert.Equal("SYS_CLICK", Src("SE", 1).clip.name);
     }
 
     [Fact]
@@ -76,13 +80,14 @@ public class SoundManagerTests : EngineTest
         Assert.True(sm.IsThisVoicePlaying("SYS_VOICE_01"));
         Assert.False(sm.IsThisVoicePlaying("SYS_VOICE_02"));
         Assert.Equal(0.5f, Src("BGM", 0).volume, 3);
-        sm.StopVoice(0);
-        Assert.False(sm.IsVoicePlaying(0));
         sm.PlayVoice("SYS_VOICE_01");
         EngineHost.Step();
         Assert.Null(Src("Voice", 0).clip);
         Assert.False(sm.IsVoicePlaying(0));
         Assert.Equal(1f, Src("BGM", 0).volume, 3);
+        sm.PlayVoice("SYS_VOICE_01", true);
+        sm.StopVoice(0);
+        Assert.False(sm.IsVoicePlaying(0));
 
         Save(userDataUtil.OPTION_SAVEDATA_KEY, new userDataUtil.OptionData { isBGMSoftWhenVoicePlaying = false });
         sm.PlayVoice("SYS_VOICE_01", true);
@@ -125,6 +130,7 @@ public class SoundManagerTests : EngineTest
     [Fact]
     public void PanAndVolumeEaseOnEachChannelAndEndAtPanOver15()
     {
+        Save(userDataUtil.OPTION_SAVEDATA_KEY, new userDataUtil.OptionData { SEVolumeLV = 4 });
         SoundManager sm = NewManager();
         sm.SetPanBGM(0, -7.5f, 0.5f);
         sm.SetPanSE(0, 3f, 0.5f);
@@ -133,6 +139,7 @@ public class SoundManagerTests : EngineTest
         EngineHost.Run(0.25f);
         Assert.True(sm.IsBGMPanVolCor(0) && sm.IsSEPanVolCor(0) && sm.IsSEPanVolCor(1) && sm.IsVoicePanVolCor(0));
         Assert.False(sm.IsBGMPanVolCor(1));
+        Assert.Equal(0.5f, Src("SE", 1).volume, 3);
         EngineHost.Run(0.3f);
         Assert.False(sm.IsBGMPanVolCor(0) || sm.IsSEPanVolCor(0) || sm.IsSEPanVolCor(1) || sm.IsVoicePanVolCor(0));
         Assert.Equal(-0.5f, Src("BGM", 0).panStereo, 3);

@@ -5,19 +5,32 @@ namespace UnityEngine
 {
     /// <summary>
     /// Plays nothing aloud: the play position advances with the frames, wraps when looping, and a
-    /// clip that is not looping stops at its end.
+    /// clip that is not looping stops at its end. Giving it another clip stops it.
     /// </summary>
     public class AudioSource : MonoBehaviour
     {
         private float volumeValue = 1f;
         private float panValue;
+        private AudioClip clipValue;
 
-        public AudioClip clip;
         public bool loop;
         public bool playOnAwake = true;
         public float time;
 
         public bool isPlaying { get; private set; }
+
+        public AudioClip clip
+        {
+            get => clipValue;
+            set
+            {
+                if (value != clipValue)
+                {
+                    Stop();
+                }
+                clipValue = value;
+            }
+        }
 
         public float volume
         {
