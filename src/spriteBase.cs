@@ -199,10 +199,14 @@ public class spriteBase : Image
         int rotz = 0;
         int roty = 0;
 
-        // A flip mirrors the pivot so the sprite turns about the same point instead of jumping.
+        // A flip that is not on yet mirrors the pivot so the sprite turns about the same point
+        // instead of jumping.
         if (lr == true)
         {
-            pv.y = 1.0f - pv.y;
+            if (!(transform.localEulerAngles.y == 180.0f || transform.localEulerAngles.y == -180.0f || transform.localEulerAngles.z == 180.0f || transform.localEulerAngles.z == -180.0f))
+            {
+                pv.y = 1.0f - pv.y;
+            }
             roty = 180;
         }
         else
@@ -217,7 +221,10 @@ public class spriteBase : Image
 
         if (ud == true)
         {
-            pv.x = 1.0f - pv.x;
+            if (!(transform.localEulerAngles.x == 180.0f || transform.localEulerAngles.x == -180.0f || transform.localEulerAngles.z == 180.0f || transform.localEulerAngles.z == -180.0f))
+            {
+                pv.x = 1.0f - pv.x;
+            }
             rotz = 180;
         }
         else
@@ -375,10 +382,9 @@ public class spriteBase : Image
             fadeCorSub = null;
         }
 
-        // Complete jumps the tweens to their end state instead of leaving them partway.
-        waveTweener.Complete();
-        waveSequence.Complete();
-        isWaving = false;
+        // StopWave puts the sprite back where the wave started; Complete jumps the other tweens
+        // to their end state instead of leaving them partway.
+        StopWave();
 
         scaleTweener.Complete();
         isScaling = false;

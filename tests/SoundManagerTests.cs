@@ -145,5 +145,7 @@ public class SoundManagerTests : EngineTest
         Assert.Equal(-0.5f, Src("BGM", 0).panStereo, 3);
         Assert.Equal(0.2f, Src("SE", 0).panStereo, 3);
         Assert.Equal(0.8f, Src("Voice", 0).panStereo, 3);
+        sm.SetPanBGM(0, 5f, 0f);
+        Assert.False(sm.IsBGMPanVolCor(0));
     }
 }

@@ -62,6 +62,10 @@ public class SpriteBaseTests : EngineTest
         s.SetHV(false, true);
         Assert.Equal(new Vector3(180f, 0f, 0f), s.transform.localEulerAngles);
         Near(0.8f, 0.3f, s.rectTransform.pivot);
+        s.SetHV(true, true);
+        Near(0.8f, 0.7f, s.rectTransform.pivot);
+        s.SetHV(false, false);
+        Near(0.2f, 0.3f, s.rectTransform.pivot);
 
         s.setAnchor(spriteBase.AnchorType.LeftMiddle);
         Near(0f, 0.5f, s.rectTransform.anchorMin);
@@ -96,7 +100,11 @@ public class SpriteBaseTests : EngineTest
         Near(4f, 5f, s.transform.localScale);
 
         s.SetWave(0, 0, 1f);
-        EngineHost.Run(0.25f);
+        for (int i = 0; i < 15; i++)
+        {
+            EngineHost.Step();
+            Assert.InRange(s.transform.localPosition.x, -930f, -730f);
+        }
         s.SetWave(2, 0, -1f);
         EngineHost.Run(0.25f);
         Assert.NotEqual(-930f, s.transform.localPosition.x);
@@ -120,6 +128,8 @@ public class SpriteBaseTests : EngineTest
         Assert.Equal(0.5f, s.color.a, 2);
         EngineHost.Run(0.3f);
         Assert.Equal(0.2f, s.color.a, 3);
+        s.FadeOut(0, 0f);
+        Assert.False(s.isAction());
 
         s.FadeIn(43, 0.5f);
         EngineHost.Run(0.25f);
@@ -133,15 +143,17 @@ public class SpriteBaseTests : EngineTest
         Assert.Equal(1f, s.material.GetFloat("_Shift"));
         Assert.Equal(3f, s.material.GetFloat("_Interval"));
 
-        foreach (System.Action start in new System.Action[] { () => s.SetWave(0, 0, 0.5f), () => s.SetMove(1, 0f, 0f, 0.5f), () => s.SetScale(2f, 2f, 0.5f), () => s.FadeIn(0, 0.5f), () => s.FadeIn(43, 0.5f, 0f) })
+        foreach (System.Action start in new System.Action[] { () => s.SetWave(0, 0, -1f), () => s.SetMove(1, 0f, 0f, 0.5f), () => s.SetScale(2f, 2f, 0.5f), () => s.FadeIn(0, 0.5f), () => s.FadeIn(43, 0.5f, 0f) })
         {
             start();
             EngineHost.Step();
             Assert.True(s.isAction());
             s.Show(false);
             Assert.False(s.isAction());
+            Vector3 at = s.transform.localPosition;
             EngineHost.Step();
             Assert.Equal(0f, s.color.a);
+            Near(at.x, at.y, s.transform.localPosition);
         }
         Near(2f, 2f, s.transform.localScale);
         EngineHost.Run(0.3f);

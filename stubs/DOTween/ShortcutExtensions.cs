@@ -7,7 +7,7 @@ namespace DG.Tweening
     {
         public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f, bool snapping = false)
         {
-            return new Tweener(() => target.localPosition, v => target.localPosition = v, punch, duration, vibrato);
+            return new Tweener(() => target.localPosition, v => target.localPosition = v, punch, duration, vibrato, elasticity);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)

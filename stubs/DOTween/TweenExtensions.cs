@@ -2,7 +2,8 @@
 namespace DG.Tweening
 {
     /// <summary>
-    /// Kill and Complete do nothing on a null, killed or finished tween.
+    /// Kill and Complete do nothing on a null, killed or finished tween, and Complete nothing on
+    /// one with endless loops.
     /// </summary>
     public static class TweenExtensions
     {
@@ -19,7 +20,7 @@ namespace DG.Tweening
         /// </summary>
         public static void Complete(this Tween t)
         {
-            if (t != null && t.isActive)
+            if (t != null && t.isActive && t.loops >= 0)
             {
                 t.Goto(t.duration);
                 t.Finish();

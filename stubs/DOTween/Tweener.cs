@@ -6,7 +6,8 @@ namespace DG.Tweening
 {
     /// <summary>
     /// Tweens a Vector3 value from where it is when the tween starts to the end value. A punch
-    /// shakes about the start along the punch vector and ends where it started.
+    /// shakes about the start along the punch vector and ends where it started; elasticity scales
+    /// its swings back past the start (0 keeps it between the start and the punch).
     /// </summary>
     public sealed class Tweener : Tween
     {
@@ -14,16 +15,18 @@ namespace DG.Tweening
         private readonly Action<Vector3> setter;
         private readonly Vector3 endValue;
         private readonly int vibrato;
+        private readonly float elasticity;
         private Vector3 startValue;
         private bool started;
 
-        internal Tweener(Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration, int vibrato = 0)
+        internal Tweener(Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration, int vibrato = 0, float elasticity = 1f)
         {
             this.getter = getter;
             this.setter = setter;
             this.endValue = endValue;
             this.duration = duration;
             this.vibrato = vibrato;
+            this.elasticity = elasticity;
             DOTween.tweens.Add(this);
         }
 
@@ -38,6 +41,10 @@ namespace DG.Tweening
             if (vibrato > 0)
             {
                 float shake = t >= 1f ? 0f : (1f - t) * MathF.Sin(MathF.PI * vibrato * t);
+                if (shake < 0f)
+                {
+                    shake *= elasticity;
+                }
                 setter(startValue + endValue * shake);
                 return;
             }
