@@ -34,9 +34,13 @@ public class ButtonGroup : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A dialog sets its callback on each open, which also forgets a hover from before.
+    /// </summary>
     public void SetClickCallBack(Action<int> callBack)
     {
         clickCallBack = callBack;
+        hoverIndex = -1;
     }
 
     /// <summary>

@@ -156,12 +156,18 @@ public class constValueMarco
         defString = marcoString;
 
         string useString = marcoString;
-        // When the string is wrapped in parentheses, every parenthesis is removed, so "(5)"
-        // becomes "5".
-        if( useString.StartsWith("(") && useString.EndsWith(")") )
+        // When one pair of parentheses encloses the whole string, that pair is removed, so "(5)"
+        // becomes "5"; "(A+1)*(B+1)" stays as it is.
+        bool wrapped = useString.StartsWith("(") && useString.EndsWith(")");
+        int depth = 0;
+        for( int i = 0; wrapped && i < useString.Length - 1; ++i )
         {
-            useString = useString.Replace("(", "");
-            useString = useString.Replace(")", "");        
+            depth += ( useString[i] == '(' ) ? 1 : ( useString[i] == ')' ) ? -1 : 0;
+            wrapped = depth > 0;
+        }
+        if( wrapped )
+        {
+            useString = useString.Substring( 1, useString.Length - 2 );
         }
 
         if( int.TryParse( useString, out value ) )

@@ -8,6 +8,8 @@ public class ConstValueTests : EngineTest
         constValue.AddConst("CV_A", "3");
         constValue.AddConst("CV_A", "9");
         constValue.AddConst("CV_B", "(4)");
+        constValue.AddConst("CV_DOUBLE", "(CV_A*2)");
+        constValue.AddConst("CV_PRODUCT", "(CV_A+1)*(CV_DOUBLE+1)");
         userDataUtil.setValue("CV_SAVED", "set", "12");
 
         Assert.Equal(-5, constValue.GetIntValue("-5"));
@@ -15,6 +17,7 @@ public class ConstValueTests : EngineTest
         Assert.Equal(12, constValue.GetIntValue("CV_SAVED"));
         Assert.Equal(31, constValue.GetIntValue("0x1F"));
         Assert.Equal(11, constValue.GetIntValue("CV_A+2*(CV_B)"));
+        Assert.Equal(28, constValue.GetIntValue("CV_PRODUCT"));
         Assert.Equal("3", constValue.GetMarcoString("CV_A"));
         Assert.Equal("12", constValue.GetMarcoString("CV_SAVED"));
         Assert.Equal("", constValue.GetMarcoString("CV_NONE"));

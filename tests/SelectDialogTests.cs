@@ -98,6 +98,12 @@ public class SelectDialogTests : EngineTest
         EngineHost.PressMouseButton(0);
         EngineHost.Step();
         Assert.Equal(2, dialog.getSelect());
+        dialog.closeDailog("", "");
+        Input.mousePosition = default;
+        dialog.showDailog(new commandSet { message = "X\nY\n" });
+        EngineHost.Step();
+        Press(KeyCode.Return);
+        Assert.Equal(0, dialog.getSelect());
     }
 
     [Fact]
