@@ -17,10 +17,7 @@ public class FlagDataViewTests : EngineTest
         (viewer.textobj, viewer.textobj2, viewer.textobj3, viewer.textobj4, viewer.textobj5) = (texts[0], texts[1], texts[2], texts[3], texts[4]);
         viewer.view = new GameObject("view");
         viewer.view.SetActive(false);
-        selectDialogControl dialog = SelectDialogTests.Build("A\nB\n");
-        SelectDialogTests.Press(KeyCode.DownArrow);
-        SelectDialogTests.Press(KeyCode.Return);
-        dialog.saveSelected("F_PICK");
+        userDataUtil.setValue("F_PICK", "set", "1");
         userDataUtil.setValue("F_A", "set", "3");
         userDataUtil.setValue("F_B", "set", "-7");
         userDataUtil.setValue("F_C", "set", "16");

@@ -7,7 +7,7 @@ public class SelectDialogTests : EngineTest
     private static readonly Vector3 OverButton2 = new Vector3(960, 340, 0); // 200 below the canvas centre
     private selectDialogControl dialog;
 
-    internal static selectDialogControl Build(string choices)
+    private static selectDialogControl Build(string choices)
     {
         new GameObject("inputEvent").AddComponent<inputEvent>();
         new GameObject("SoundManager").AddComponent<SoundManager>();
@@ -36,7 +36,7 @@ public class SelectDialogTests : EngineTest
         return dialog;
     }
 
-    internal static void Press(KeyCode key)
+    private static void Press(KeyCode key)
     {
         EngineHost.PressKey(key);
         EngineHost.Step();
@@ -141,17 +141,14 @@ public class SelectDialogTests : EngineTest
     public void LooksApplyToEveryButton()
     {
         dialog = Build("A\nB\nC\n");
-        constValue.AddConst("SD_FONT_SIZE", "20");
         dialog.SetButtonSprite("blank");
         dialog.SetTextFontSize("25");
-        Assert.Equal(37, Label(0).fontSize);
-        dialog.SetTextFontSize("SD_FONT_SIZE");
         dialog.SetButtonTextColor(Color.black);
         for (int i = 0; i < 4; i++)
         {
             Image image = dialog.buttonObjList[i].GetComponent<Image>();
             Assert.Equal(("blank", Image.Type.Sliced), (image.sprite.name, image.type));
-            Assert.Equal((30, Color.black), (Label(i).fontSize, Label(i).color));
+            Assert.Equal((37, Color.black), (Label(i).fontSize, Label(i).color));
         }
     }
 

@@ -6,13 +6,19 @@ using Xunit;
 
 public class TitleTests : EngineTest
 {
-    private static TitleScene Open(int storedItem = -1, bool introPlayed = true)
+    /// <summary>
+    /// introPlayed null leaves the intro flag as the last run left it.
+    /// </summary>
+    private static TitleScene Open(int storedItem = -1, bool? introPlayed = true)
     {
-        typeof(TitleController).GetField("isTitleAnimPlayed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, introPlayed);
+        if (introPlayed != null)
+        {
+            typeof(TitleController).GetField("isTitleAnimPlayed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, introPlayed);
+        }
         userDataUtil.selectedMenuItem = storedItem;
         TitleScene scene = TitleScene.Build();
         EngineHost.Step();
-        EngineHost.Run(introPlayed ? 1.5f : 0f);
+        EngineHost.Run(introPlayed == false ? 0f : 1.5f);
         return scene;
     }
 
@@ -80,7 +86,7 @@ public class TitleTests : EngineTest
             Assert.Equal(0, scene.SelectedItem());
         }
         EngineHost.Reset();
-        TitleScene again = Open(6);
+        TitleScene again = Open(6, null);
         Assert.Equal(Color.white, again.background.color);
         Assert.Equal(6, again.SelectedItem());
         Assert.True(again.subMenu.activeSelf);
