@@ -4,10 +4,9 @@ namespace DG.Tweening
     public enum Ease
     {
         /// <summary>
-        /// The default, which eases out like OutQuad.
+        /// The default, which eases out quadratically.
         /// </summary>
         Unset,
         Linear,
-        OutQuad,
     }
 }

@@ -20,12 +20,12 @@ namespace DG.Tweening
             return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
         }
 
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             return new Tweener(() => target.localPosition, v => target.localPosition = v, endValue, duration);
         }
 
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
             return new Tweener(() => target.localPosition, v => target.localPosition = new Vector3(v.x, target.localPosition.y, target.localPosition.z), new Vector3(endValue, 0f, 0f), duration);
         }

@@ -7,11 +7,7 @@ namespace UnityEngine.UI
 
         public Color color { get; set; } = Color.white;
 
-        public Material material
-        {
-            get => materialValue ??= new Material();
-            set => materialValue = value;
-        }
+        public Material material => materialValue ??= new Material();
 
         public RectTransform rectTransform => (RectTransform)transform;
     }

@@ -17,7 +17,7 @@ namespace UnityEngine.Video
         public VideoClip clip;
         public bool isLooping;
         public RenderTexture targetTexture;
-        public double time;
+        private double time;
 
         public event EventHandler loopPointReached;
 

@@ -31,9 +31,13 @@ namespace UnityEngine
                 return;
             }
             active = value;
+            if (value)
+            {
+                return;
+            }
             foreach (Component c in components.ToArray())
             {
-                (c as MonoBehaviour)?.Call(value ? "OnEnable" : "OnDisable");
+                (c as MonoBehaviour)?.Call("OnDisable");
             }
         }
 

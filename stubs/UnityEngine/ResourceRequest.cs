@@ -3,13 +3,8 @@ namespace UnityEngine
 {
     public class ResourceRequest : AsyncOperation
     {
-        private readonly Object loaded;
-
-        public Object asset => isDone ? loaded : null;
-
-        internal ResourceRequest(Object loaded) : base(null)
+        internal ResourceRequest() : base(null)
         {
-            this.loaded = loaded;
         }
     }
 }

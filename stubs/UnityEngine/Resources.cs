@@ -41,7 +41,8 @@ namespace UnityEngine
 
         public static ResourceRequest LoadAsync<T>(string path) where T : Object
         {
-            return new ResourceRequest(Load<T>(path));
+            Load<T>(path);
+            return new ResourceRequest();
         }
 
         public static void UnloadAsset(Object assetToUnload)

@@ -3,9 +3,7 @@ namespace UnityEngine
 {
     public enum ThreadPriority
     {
-        Low,
         BelowNormal,
-        Normal,
         High,
     }
 }

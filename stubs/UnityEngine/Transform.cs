@@ -15,11 +15,7 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
         public Vector3 localEulerAngles { get; set; }
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value);
-        }
+        public Transform parent => parentTransform;
 
         public void SetParent(Transform newParent)
         {
