@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 
@@ -9,6 +10,15 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
+    private static readonly Dictionary<string, KeyCode> keys = new Dictionary<string, KeyCode>(StringComparer.OrdinalIgnoreCase)
+    {
+        { "Up", KeyCode.UpArrow },
+        { "Down", KeyCode.DownArrow },
+        { "Return", KeyCode.Return },
+        { "Escape", KeyCode.Escape },
+        { "Backspace", KeyCode.Backspace },
+    };
+
     public static void Main()
     {
         TitleScene scene = TitleScene.Build();
@@ -19,12 +29,11 @@ public static class Program
         while (!EngineHost.quitRequested && (line = Console.ReadLine()) != null)
         {
             line = line.Trim();
-            KeyCode key;
             if (line.StartsWith("wait ") && float.TryParse(line.Substring(5), NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
             {
                 EngineHost.Run(seconds);
             }
-            else if (Enum.TryParse(line == "Up" || line == "Down" ? line + "Arrow" : line, true, out key) && Enum.IsDefined(key))
+            else if (keys.TryGetValue(line, out KeyCode key))
             {
                 // A key counts for one frame; the second after it lets menus and loads finish.
                 EngineHost.PressKey(key);

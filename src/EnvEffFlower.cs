@@ -1,20 +1,17 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The title's falling petals. They drift down the screen and sway, and a petal that leaves the
-/// bottom comes back at the top.
+/// The title's falling petals. They fall down the screen, and a petal that leaves the bottom
+/// comes back at the top.
 /// </summary>
 public class EnvEffFlower : MonoBehaviour
 {
     private const float FALL_SPEED = 60f;   // canvas pixels a second
-    private const float SWAY_SPEED = 30f;
 
     private readonly List<Transform> petals = new List<Transform>();
     private readonly System.Random random = new System.Random();
-    private float timer;
 
     /// <summary>
     /// Makes petals with blank art at random places until there are count of them.
@@ -38,11 +35,9 @@ public class EnvEffFlower : MonoBehaviour
 
     void Update()
     {
-        timer += Time.deltaTime;
         for (int i = 0; i < petals.Count; i++)
         {
             Vector3 pos = petals[i].localPosition;
-            pos.x += MathF.Sin(timer + i) * SWAY_SPEED * Time.deltaTime;
             pos.y -= FALL_SPEED * Time.deltaTime;
             if (pos.y < -CoordinateDef.VaildHeight / 2)
             {

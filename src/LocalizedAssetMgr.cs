@@ -50,17 +50,17 @@ public class LocalizedAssetMgr : SingletonMonoBehaviour<LocalizedAssetMgr>
 
     public bool IsOptionLoaded()
     {
-        return optionRequest != null && optionRequest.isDone;
+        return optionRequest.isDone;
     }
 
     public bool IsCommonLoaded()
     {
-        return commonRequest != null && commonRequest.isDone;
+        return commonRequest.isDone;
     }
 
     public bool IsAlbumLoaded()
     {
-        return albumRequest != null && albumRequest.isDone;
+        return albumRequest.isDone;
     }
 
     private ResourceRequest LoadGroup(string group)

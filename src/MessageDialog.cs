@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,23 +5,14 @@ using UnityEngine;
 /// </summary>
 public class MessageDialog
 {
-    private static readonly Dictionary<string, string> messages = new Dictionary<string, string>();
+    private static string messageText;
 
     /// <summary>
-    /// Loads Resources/Localized/&lt;language&gt;/Message: a "key=text" line for each message.
+    /// Loads the table Resources/Localized/&lt;language&gt;/Message.
     /// </summary>
     public static void ReloadLocalizedMsg()
     {
         LocalizedAssetMgr.eLanguage language = (LocalizedAssetMgr.eLanguage)LocalizedAssetMgr.Instance.GetLanguageIndexNow();
-        TextAsset table = Resources.Load<TextAsset>("Localized/" + language + "/Message");
-        messages.Clear();
-        foreach (string line in table.text.Split('\n'))
-        {
-            int at = line.IndexOf('=');
-            if (at > 0)
-            {
-                messages[line.Substring(0, at)] = line.Substring(at + 1).TrimEnd('\r');
-            }
-        }
+        messageText = Resources.Load<TextAsset>("Localized/" + language + "/Message").text;
     }
 }

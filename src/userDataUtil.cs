@@ -4,9 +4,9 @@ using System.Xml.Serialization;
 using UnityEngine;
 
 /// <summary>
-/// The save data. The running play's named values live in memory until a save. The data shared
-/// by all saves (the ending album flags) and the option data are XML in PlayerPrefs, read back
-/// whenever their key has changed, with defaults while a key is absent.
+/// The save data. The running play's named values are held in memory. The data shared by all
+/// saves (the ending album flags) and the option data are XML in PlayerPrefs, read back whenever
+/// their key has changed, with defaults while a key is absent.
 /// </summary>
 public static class userDataUtil
 {
