@@ -199,11 +199,15 @@ public class spriteBase : Image
         int rotz = 0;
         int roty = 0;
 
+        // The flips that are on now, read from the rotation that an earlier call set.
+        bool lrOn = transform.localEulerAngles.y == 180.0f || transform.localEulerAngles.y == -180.0f || transform.localEulerAngles.z == 180.0f || transform.localEulerAngles.z == -180.0f;
+        bool udOn = transform.localEulerAngles.x == 180.0f || transform.localEulerAngles.x == -180.0f || transform.localEulerAngles.z == 180.0f || transform.localEulerAngles.z == -180.0f;
+
         // A flip that is not on yet mirrors the pivot so the sprite turns about the same point
         // instead of jumping.
         if (lr == true)
         {
-            if (!(transform.localEulerAngles.y == 180.0f || transform.localEulerAngles.y == -180.0f || transform.localEulerAngles.z == 180.0f || transform.localEulerAngles.z == -180.0f))
+            if (!lrOn)
             {
                 pv.y = 1.0f - pv.y;
             }
@@ -213,7 +217,7 @@ public class spriteBase : Image
         {
             // When no flip is asked for, a pivot that an earlier 180-degree flip mirrored is
             // mirrored back.
-            if (transform.localEulerAngles.y == 180.0f || transform.localEulerAngles.y == -180.0f || transform.localEulerAngles.z == 180.0f || transform.localEulerAngles.z == -180.0f)
+            if (lrOn)
             {
                 pv.y = 1.0f - pv.y;
             }
@@ -221,7 +225,7 @@ public class spriteBase : Image
 
         if (ud == true)
         {
-            if (!(transform.localEulerAngles.x == 180.0f || transform.localEulerAngles.x == -180.0f || transform.localEulerAngles.z == 180.0f || transform.localEulerAngles.z == -180.0f))
+            if (!udOn)
             {
                 pv.x = 1.0f - pv.x;
             }
@@ -229,7 +233,7 @@ public class spriteBase : Image
         }
         else
         {
-            if (transform.localEulerAngles.x == 180.0f || transform.localEulerAngles.x == -180.0f || transform.localEulerAngles.z == 180.0f || transform.localEulerAngles.z == -180.0f)
+            if (udOn)
             {
                 pv.x = 1.0f - pv.x;
             }
