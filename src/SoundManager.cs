@@ -54,6 +54,10 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     List<Coroutine> PanCorSE = new List<Coroutine>();
     List<Coroutine> VolCorVoice = new List<Coroutine>();
     List<Coroutine> PanCorVoice = new List<Coroutine>();
+    // Each channel's own 0-100 volume, multiplied into its level every frame.
+    List<float> ChannelVolBGM = new List<float>();
+    List<float> ChannelVolSE = new List<float>();
+    List<float> ChannelVolVoice = new List<float>();
 
     #endregion
 
@@ -174,18 +178,21 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
            
             VolCorBGM.Add(null);
             PanCorBGM.Add(null);
+            ChannelVolBGM.Add(100);
         }
 
         for (int i = 0; i < SE_CHANNEL_MAX; i++)
         {
             VolCorSE.Add(null);
             PanCorSE.Add(null);
+            ChannelVolSE.Add(100);
         }
 
         for (int i = 0; i < VOICE_CHANNEL_MAX; i++)
         {
             VolCorVoice.Add(null);
             PanCorVoice.Add(null);
+            ChannelVolVoice.Add(100);
         }
 
         //BGM、NV、音声のボリュームをセーブデータから参照する
@@ -273,6 +280,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         else
         {
             m_activeFlag = true;
+            m_resumeBGMCount = 1;
             UpdateSilentMode();
             UpdateSilentVolume();
         }
@@ -280,7 +288,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
     void Update()
     {
-        // Frame-counted resume fade that runs only once the counter is above 0. It stays silent
+        // Frame-counted resume fade, started by OnApplicationPause(false). It stays silent
         // through frame 90, then rises linearly; count 105 gives 0.5. At 120 the counter returns
         // to 0 with full volume.
         if (m_resumeBGMCount > 0)
@@ -301,8 +309,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
             }
         }
 
-        // Each frame, every channel's volume is reassigned from the combined settings. This also
-        // replaces a per-channel value set by SetVolumeBGM, SetVolumeSE or SetVolumeVoice.
+        // Each frame, every channel's volume is reassigned as the combined settings times that
+        // channel's 0-100 volume, which SetVolumeBGM, SetVolumeSE and SetVolumeVoice ease.
         UpdateBGMVolume();
         UpdateSEVolume();
         UpdateVoiceVolume();
@@ -359,7 +367,6 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
         volume = CheckVolumeRange(volume);
 
-        audio.volume = GetCalculateBGMVolume() * volume / 100;
         // The slot stays non-null until the coroutine finishes, which IsBGMPanVolCor reports as
         // easing.
         VolCorBGM[channel] = StartCoroutine( CorBGMVolume(channel, audio, volume, time));
@@ -369,11 +376,12 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         // 現在の音量を、指定された目標の音量に変更する
         if (time > 0)
         {
-            float fixVol = (GetCalculateBGMVolume() * targetVol / 100 - contAudio.volume) / time;
+            float fixVol = (targetVol - ChannelVolBGM[channel]) / time;
             float timer = 0.0f;
             while (timer < time)
             {
-                contAudio.volume += fixVol * Time.deltaTime;
+                ChannelVolBGM[channel] += fixVol * Time.deltaTime;
+                contAudio.volume = GetCalculateBGMVolume() * ChannelVolBGM[channel] / 100;
                 timer += Time.deltaTime;
                 yield return null;
             }
@@ -381,6 +389,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         }
         // Ends on an exact assignment, so no frame-step rounding remains. With time <= 0, this is
         // the only step.
+        ChannelVolBGM[channel] = targetVol;
         contAudio.volume = GetCalculateBGMVolume() * targetVol / 100;
         VolCorBGM[channel] = null;
         yield break;
@@ -392,7 +401,6 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
         pan = CheckPanRange(pan);
 
-        audio.panStereo = pan / 15;
         PanCorBGM[channel] = StartCoroutine(CorPanBGMVolume(channel, audio, pan / 15, time));
     }
     private IEnumerator CorPanBGMVolume(int channel, AudioSource contAudio, float targetPan, float time)
@@ -425,6 +433,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         m_BGMCompList[channel].clip = clip;
         m_nowPlayngBGM[channel] = filename;
         m_BGMCompList[channel].loop = i_loopFlag;
+        ChannelVolBGM[channel] = 100;
         m_BGMCompList[channel].volume = GetCalculateBGMVolume();
         m_BGMCompList[channel].time = 0;  // 再生位置を０に
         m_BGMCompList[channel].Play();
@@ -449,14 +458,11 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     public void StopBGM(int channel)
     {
         // Clearing the name lets the next PlayBGM of the same file start instead of returning
-        // early. The loop below clears loop points on every BGM channel, not just this one.
+        // early. Only this channel's loop points are cleared.
         m_BGMCompList[channel].Stop();
         m_nowPlayngBGM[channel] = "";
         // BGMループ位置指定処理
-        foreach (BgmLoopFromTo bgmLoopFromTo in bgmLoopFromTo)
-        {
-            bgmLoopFromTo.audioSource = null;
-        }
+        bgmLoopFromTo[channel].audioSource = null;
     }
 
     // BGM再生（おそらくアプリ復帰時に再生を再開するのに使われる）
@@ -515,7 +521,6 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
         volume = CheckVolumeRange(volume);
 
-        audio.volume = GetCalculateSEVolume() * volume / 100;
         VolCorSE[channel] = StartCoroutine(CorSEVolume(channel, audio, volume, time));
     }
     private IEnumerator CorSEVolume(int channel, AudioSource contAudio, float targetVol, float time)
@@ -523,15 +528,17 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         // 現在の音量を、指定された目標の音量に変更する
         if (time > 0)
         {
-            float fixVol = (GetCalculateSEVolume() * targetVol / 100 - contAudio.volume) / time;
+            float fixVol = (targetVol - ChannelVolSE[channel]) / time;
             float timer = 0.0f;
             while (timer < time)
             {
-                contAudio.volume += fixVol * Time.deltaTime;
+                ChannelVolSE[channel] += fixVol * Time.deltaTime;
+                contAudio.volume = GetCalculateSEVolume() * ChannelVolSE[channel] / 100;
                 timer += Time.deltaTime;
                 yield return null;
             }
         }
+        ChannelVolSE[channel] = targetVol;
         contAudio.volume = GetCalculateSEVolume() * targetVol / 100;
         VolCorSE[channel] = null;
         yield break;
@@ -544,7 +551,6 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
         pan = CheckPanRange(pan);
 
-        audio.panStereo = pan / 15;
         PanCorSE[channel] = StartCoroutine( CorPanSEVolume(channel, audio, pan / 15, time));
     }
     // SEのパンを変更する
@@ -586,6 +592,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         m_SECompList[channel].Stop();
         m_SECompList[channel].clip = assetLoader.getAudioClip(filename, PathDef.SEPath);
         m_SECompList[channel].loop = loop;
+        ChannelVolSE[channel] = 100;
         m_SECompList[channel].volume = GetCalculateSEVolume();
         m_SECompList[channel].Play();
     }
@@ -603,6 +610,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         m_SECompList[channel].Stop();
         m_SECompList[channel].clip = assetLoader.getAudioClip(filename, PathDef.SEPath);
         m_SECompList[channel].loop = loop;
+        ChannelVolSE[channel] = 100;
         m_SECompList[channel].volume = GetCalculateSEVolume();
         m_SECompList[channel].Play();
 
@@ -641,7 +649,6 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
         volume = CheckVolumeRange(volume);
 
-        audio.volume = GetCalculateVoiceVolume() * volume / 100;
         VolCorVoice[channel] = StartCoroutine( CorVoiceVolume(channel, audio, volume, time));
     }
     private IEnumerator CorVoiceVolume(int channel, AudioSource contAudio, float targetVol, float time)
@@ -649,15 +656,17 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         // 現在の音量を、指定された目標の音量に変更する
         if (time > 0)
         {
-            float fixVol = (GetCalculateVoiceVolume() * targetVol / 100 - contAudio.volume) / time;
+            float fixVol = (targetVol - ChannelVolVoice[channel]) / time;
             float timer = 0.0f;
             while (timer < time)
             {
-                contAudio.volume += fixVol * Time.deltaTime;
+                ChannelVolVoice[channel] += fixVol * Time.deltaTime;
+                contAudio.volume = GetCalculateVoiceVolume() * ChannelVolVoice[channel] / 100;
                 timer += Time.deltaTime;
                 yield return null;
             }
         }
+        ChannelVolVoice[channel] = targetVol;
         contAudio.volume = GetCalculateVoiceVolume() * targetVol / 100;
         VolCorVoice[channel] = null;
         yield break;
@@ -670,7 +679,6 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
         pan = CheckPanRange(pan);
 
-        audio.panStereo = pan / 15;
         PanCorVoice[channel] = StartCoroutine(CorPanVoiceVolume(channel, audio, pan / 15, time));
     }
     private IEnumerator CorPanVoiceVolume(int channel, AudioSource contAudio, float targetPan, float time)
@@ -719,9 +727,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         {
             audio.Stop();
             audio.loop = false;
-            // Volume 1 and centre pan undo any earlier easing. The next Update then applies the
-            // voice setting volume.
-            audio.volume = 1.0f;
+            // The voice level and centre pan undo any earlier easing.
+            audio.volume = GetCalculateVoiceVolume();
             audio.panStereo = 0.0f;
             audio.Play();
         };
@@ -739,6 +746,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         // skipped.
         if (audio.isPlaying == false)
         {
+            ChannelVolVoice[conChannel] = 100;
             act.Invoke();
         }
 
@@ -824,7 +832,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
                 GetCalculateMasterVolume()
               * m_BGMConfigVolume 
               * m_BGMMuteVolume 
-              * m_voiceWithBGMVolume;
+              * m_voiceWithBGMVolume
+              * m_resumeBGMVolume;
         return result;
     }
     private float GetCalculateSEVolume()
@@ -936,7 +945,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     {
         for (int i = 0; i < m_BGMCompList.Count; ++i)
         {
-            m_BGMCompList[i].volume = GetCalculateBGMVolume();
+            m_BGMCompList[i].volume = GetCalculateBGMVolume() * ChannelVolBGM[i] / 100;
         }
     }
 
@@ -945,7 +954,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     {
         for (int i = 0; i < m_SECompList.Count; ++i)
         {
-            m_SECompList[i].volume = GetCalculateSEVolume();
+            m_SECompList[i].volume = GetCalculateSEVolume() * ChannelVolSE[i] / 100;
         }
     }
 
@@ -954,7 +963,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     {
         for (int i = 0; i < m_VoiceCompList.Count; ++i)
         {
-            m_VoiceCompList[i].volume = GetCalculateVoiceVolume();
+            m_VoiceCompList[i].volume = GetCalculateVoiceVolume() * ChannelVolVoice[i] / 100;
         }
     }
 

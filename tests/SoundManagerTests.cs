@@ -24,6 +24,8 @@ public class SoundManagerTests : EngineTest
         SoundManager sm = NewManager();
         AudioSource bgm = sm.GetComponent<AudioSource>();
         sm.PlayBGM(0, "BGM01");
+        sm.PlayBGM(1, "BGM01");
+        sm.StopBGM(1);
         bgm.time = 2f;
         sm.PlayBGM(0, "BGM01");
         Assert.Equal(2f, bgm.time);
@@ -74,9 +76,13 @@ public class SoundManagerTests : EngineTest
     [Fact]
     public void VoicePlaysFromItsFolderAndSoftensBgm()
     {
+        Save(userDataUtil.OPTION_SAVEDATA_KEY, new userDataUtil.OptionData { VoiceVolumeLV = 6 });
         SoundManager sm = NewManager();
+        sm.SetVolumeVoice(0, 0f, 0f);
         Assert.Equal(0, sm.PlayVoice("SYS_VOICE_01", true));
+        Assert.Equal(0.7f, Src("Voice", 0).volume, 3);
         EngineHost.Step();
+        Assert.Equal(0.7f, Src("Voice", 0).volume, 3);
         Assert.True(sm.IsThisVoicePlaying("SYS_VOICE_01"));
         Assert.False(sm.IsThisVoicePlaying("SYS_VOICE_02"));
         Assert.Equal(0.5f, Src("BGM", 0).volume, 3);
@@ -104,6 +110,12 @@ public class SoundManagerTests : EngineTest
         Assert.Equal(0.5f, Src("BGM", 0).volume, 3);
         Assert.Equal(0.7f, Src("SE", 1).volume, 3);
         Assert.Equal(0.3f, Src("Voice", 0).volume, 3);
+        EngineHost.SetPaused(true);
+        EngineHost.SetPaused(false);
+        EngineHost.Run(1f);
+        Assert.Equal(0f, Src("BGM", 0).volume);
+        EngineHost.Run(1f);
+        Assert.Equal(0.5f, Src("BGM", 0).volume, 3);
         Save(userDataUtil.OPTION_SAVEDATA_KEY, new userDataUtil.OptionData { BGMVolumeLV = 0, SEVolumeLV = 3, VoiceVolumeLV = 8 });
         sm.UpdateSettingVolume();
         EngineHost.Step();
@@ -139,12 +151,18 @@ public class SoundManagerTests : EngineTest
         EngineHost.Run(0.25f);
         Assert.True(sm.IsBGMPanVolCor(0) && sm.IsSEPanVolCor(0) && sm.IsSEPanVolCor(1) && sm.IsVoicePanVolCor(0));
         Assert.False(sm.IsBGMPanVolCor(1));
-        Assert.Equal(0.5f, Src("SE", 1).volume, 3);
+        Assert.InRange(Src("SE", 1).volume, 0.3f, 0.45f);
+        Assert.InRange(Src("BGM", 0).panStereo, -0.4f, -0.1f);
         EngineHost.Run(0.3f);
         Assert.False(sm.IsBGMPanVolCor(0) || sm.IsSEPanVolCor(0) || sm.IsSEPanVolCor(1) || sm.IsVoicePanVolCor(0));
         Assert.Equal(-0.5f, Src("BGM", 0).panStereo, 3);
         Assert.Equal(0.2f, Src("SE", 0).panStereo, 3);
         Assert.Equal(0.8f, Src("Voice", 0).panStereo, 3);
+        sm.SetSEVolume(1f);
+        Assert.Equal(0.5f, Src("SE", 1).volume, 3);
+        sm.PlaySE(1, "SYS_CLICK");
+        EngineHost.Step();
+        Assert.Equal(1f, Src("SE", 1).volume, 3);
         sm.SetPanBGM(0, 5f, 0f);
         Assert.False(sm.IsBGMPanVolCor(0));
     }
