@@ -381,7 +381,6 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
             while (timer < time)
             {
                 ChannelVolBGM[channel] += fixVol * Time.deltaTime;
-                contAudio.volume = GetCalculateBGMVolume() * ChannelVolBGM[channel] / 100;
                 timer += Time.deltaTime;
                 yield return null;
             }
@@ -533,7 +532,6 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
             while (timer < time)
             {
                 ChannelVolSE[channel] += fixVol * Time.deltaTime;
-                contAudio.volume = GetCalculateSEVolume() * ChannelVolSE[channel] / 100;
                 timer += Time.deltaTime;
                 yield return null;
             }
@@ -661,7 +659,6 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
             while (timer < time)
             {
                 ChannelVolVoice[channel] += fixVol * Time.deltaTime;
-                contAudio.volume = GetCalculateVoiceVolume() * ChannelVolVoice[channel] / 100;
                 timer += Time.deltaTime;
                 yield return null;
             }
