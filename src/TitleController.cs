@@ -92,9 +92,8 @@ public class TitleController : MonoBehaviour
 
 	private void inputWork()
 	{
-		// Backspace clears all save data even while input is otherwise blocked, because it is
-		// checked before inputWait.
-		if (Input.GetKeyDown(KeyCode.Backspace))
+		// Backspace clears all save data, but not while input is blocked.
+		if (Input.GetKeyDown(KeyCode.Backspace) && !inputWait)
 		{
 			ClearAllSave();
 		}

@@ -249,7 +249,7 @@ public class TitleTests : EngineTest
     }
 
     [Fact]
-    public void BackspaceDeletesEverySaveKeyEvenWhileInputWaits()
+    public void BackspaceDeletesEverySaveKeyOnceInputIsFree()
     {
         PlayerPrefs.SetString(userDataUtil.ALL_SAVEDATA_KEY, "<AllData />");
         PlayerPrefs.SetString(userDataUtil.SINGLE_SAVEDATA_KEY + 0, "x");
@@ -257,6 +257,10 @@ public class TitleTests : EngineTest
         PlayerPrefs.SetString(userDataUtil.OPTION_SAVEDATA_KEY, "<OptionData />");
         Open(3);
         Press(KeyCode.Return, 0.1f);
+        Press(KeyCode.Backspace, 0f);
+        EngineHost.Step();
+        Assert.True(PlayerPrefs.HasKey(userDataUtil.OPTION_SAVEDATA_KEY));
+        EngineHost.Run(1f);
         Press(KeyCode.Backspace, 0f);
         EngineHost.Step();
         Assert.False(PlayerPrefs.HasKey(userDataUtil.ALL_SAVEDATA_KEY));
