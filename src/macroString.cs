@@ -41,8 +41,9 @@ public static class constValue
     }
 
     /// <summary>
-    /// Resolution order: integer literal, constant table, saved user data, text containing "0x"
-    /// read as hex ("0x1F" gives 31), then an arithmetic expression.
+    /// Resolution order: integer literal, constant table, saved user data, a "0x" literal read as
+    /// hex ("0x1F" gives 31), then an arithmetic expression, which reads its "0x" literals the
+    /// same way.
     /// </summary>
     public static int GetIntValue( string str )
     {
@@ -60,7 +61,7 @@ public static class constValue
         {
             result = userDataUtil.getValue( str );
         }
-        else if( str.Contains( "0x" ) )
+        else if( str.StartsWith( "0x" ) && str.IndexOfAny( new[] { '+', '-', '*', '/', '(', ')' } ) < 0 )
         {
             result = Convert.ToInt32( str.Substring( 2, ( str.Length - 2 ) ), 16 );
         }
@@ -106,11 +107,15 @@ public static class constValue
 
             for( int i = 0; i < list.Count; ++i )
             {
-                // Only constant-table names are substituted inside expressions; user-data names
-                // stay as text.
+                // Only constant-table names and hex literals are substituted inside expressions;
+                // user-data names stay as text.
                 if( constValueTable.ContainsKey( list[i] ) )
                 {
                     list[i] = constValueTable[ list[i] ].value.ToString();
+                }
+                else if( list[i].StartsWith( "0x" ) )
+                {
+                    list[i] = GetIntValue( list[i] ).ToString();
                 }
                 st += list[i];
             }

@@ -16,6 +16,8 @@ public class ConstValueTests : EngineTest
         Assert.Equal(3, constValue.GetIntValue("CV_A"));
         Assert.Equal(12, constValue.GetIntValue("CV_SAVED"));
         Assert.Equal(31, constValue.GetIntValue("0x1F"));
+        Assert.Equal(19, constValue.GetIntValue("CV_A+0x10"));
+        Assert.Equal(17, constValue.GetIntValue("0x10+1"));
         Assert.Equal(11, constValue.GetIntValue("CV_A+2*(CV_B)"));
         Assert.Equal(28, constValue.GetIntValue("CV_PRODUCT"));
         Assert.Equal("3", constValue.GetMarcoString("CV_A"));
