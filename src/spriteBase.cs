@@ -127,8 +127,6 @@ public class spriteBase : Image
             time = 10.0f;
         }
 
-        max = 200;
-
         // 指定時間で往復し続ける
         isWaving = true;
         if (type == 0)

@@ -99,13 +99,13 @@ public class SpriteBaseTests : EngineTest
         Near(-930f, 480f, s.transform.localPosition);
         Near(4f, 5f, s.transform.localScale);
 
-        s.SetWave(0, 0, 1f);
+        s.SetWave(0, 50, 1f);
         for (int i = 0; i < 15; i++)
         {
             EngineHost.Step();
-            Assert.InRange(s.transform.localPosition.x, -930f, -730f);
+            Assert.InRange(s.transform.localPosition.x, -930f, -880f);
         }
-        s.SetWave(2, 0, -1f);
+        s.SetWave(2, 200, -1f);
         EngineHost.Run(0.25f);
         Assert.NotEqual(-930f, s.transform.localPosition.x);
         s.StopWave();
