@@ -634,13 +634,16 @@ public class TitleController : MonoBehaviour
 				float factor = (userDataUtil.optionSaveData.BGMVolumeLV + 1) / 10f;
 				vpTitleNeutral.clip = rscVideoClip;
 				vpTitleNeutral.SetDirectAudioVolume((ushort)0, factor);
-				// This handler is added again on every demo run, so handlers pile up across
-				// repeated idles.
-				vpTitleNeutral.loopPointReached += delegate
+				// The handler removes itself at the clip's end, so repeated idles do not pile
+				// handlers up.
+				VideoPlayer.EventHandler onDemoEnd = null;
+				onDemoEnd = delegate
 				{
+					vpTitleNeutral.loopPointReached -= onDemoEnd;
 					vpTitleNeutral.targetTexture.Release();
 					vpTitleNeutral.gameObject.SetActive(false);
 				};
+				vpTitleNeutral.loopPointReached += onDemoEnd;
 				vpTitleNeutral.isLooping = false;
 				vpTitleNeutral.gameObject.SetActive(true);
 			}
