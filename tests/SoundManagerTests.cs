@@ -147,11 +147,15 @@ public class SoundManagerTests : EngineTest
         sm.SetPanBGM(0, -7.5f, 0.5f);
         sm.SetPanSE(0, 3f, 0.5f);
         sm.SetVolumeSE(1, 50f, 0.5f);
+        sm.SetVolumeBGM(0, 50f, 0.5f);
+        sm.SetVolumeVoice(0, 50f, 0.5f);
         sm.SetPanVoice(0, 12f, 0.5f);
         EngineHost.Run(0.25f);
         Assert.True(sm.IsBGMPanVolCor(0) && sm.IsSEPanVolCor(0) && sm.IsSEPanVolCor(1) && sm.IsVoicePanVolCor(0));
         Assert.False(sm.IsBGMPanVolCor(1));
         Assert.InRange(Src("SE", 1).volume, 0.3f, 0.45f);
+        Assert.InRange(Src("BGM", 0).volume, 0.6f, 0.9f);
+        Assert.InRange(Src("Voice", 0).volume, 0.6f, 0.9f);
         Assert.InRange(Src("BGM", 0).panStereo, -0.4f, -0.1f);
         EngineHost.Run(0.3f);
         Assert.False(sm.IsBGMPanVolCor(0) || sm.IsSEPanVolCor(0) || sm.IsSEPanVolCor(1) || sm.IsVoicePanVolCor(0));
