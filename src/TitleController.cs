@@ -106,11 +106,11 @@ public class TitleController : MonoBehaviour
 			bool flag = false;
 			// Only buttons of the visible menu react to hover; the last button in the list is also
 			// checked while neither menu is active.
-			if (i < 5 && mainMenu.activeSelf)
+			if (i < MAIN_MENUITEMS_NUM && mainMenu.activeSelf)
 			{
 				flag = true;
 			}
-			else if (i >= 5 && subMenu.activeSelf)
+			else if (i >= MAIN_MENUITEMS_NUM && subMenu.activeSelf)
 			{
 				flag = true;
 			}
@@ -135,7 +135,7 @@ public class TitleController : MonoBehaviour
 					num--;
 				}
 			}
-			else if (num > 5)
+			else if (num > MAIN_MENUITEMS_NUM)
 			{
 				num--;
 			}
@@ -149,9 +149,9 @@ public class TitleController : MonoBehaviour
 				num2++;
 				// Down on the main menu clamps at 4; on the extras menu it stops at the last
 				// button index.
-				if (num2 >= 5)
+				if (num2 >= MAIN_MENUITEMS_NUM)
 				{
-					num2 = 4;
+					num2 = MAIN_MENUITEMS_NUM - 1;
 				}
 			}
 			else if (num2 < buttonList.Count - 1)
@@ -199,7 +199,7 @@ public class TitleController : MonoBehaviour
 		if (index >= 0)
 		{
 			buttonObjList[index].GetComponent<CanvasGroup>().alpha = 1f;
-			if (index < 5)
+			if (index < MAIN_MENUITEMS_NUM)
 			{
 				mainMenu.SetActive(true);
 				subMenu.SetActive(false);
@@ -282,7 +282,7 @@ public class TitleController : MonoBehaviour
 		userDataUtil.selectedMenuItem = 3;
 		StartCoroutine(ChangeMenu(1, delegate
 		{
-			selectedItem = 5;
+			selectedItem = MAIN_MENUITEMS_NUM;
 			SetSelect(selectedItem);
 		}));
 	}
@@ -690,7 +690,7 @@ public class TitleController : MonoBehaviour
 				StartCoroutine(ChangeMenu(0));
 			};
 		}
-		else if (selectedItem < 5)
+		else if (selectedItem < MAIN_MENUITEMS_NUM)
 		{
 			callback = delegate
 			{
@@ -809,17 +809,16 @@ public class TitleController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Always returns 1; the static flag only records that the first call happened.
+	/// Always returns TITLE_SYSTEM_VOICE_INDEX; the static flag only records that the first call happened.
 	/// </summary>
 	private int GetOneTimeSystemVoiceIndex()
 	{
-		int result = 1;
 		if (isOneTimeSystemVoiceObtained)
 		{
-			return result;
+			return TITLE_SYSTEM_VOICE_INDEX;
 		}
 		isOneTimeSystemVoiceObtained = true;
-		return result;
+		return TITLE_SYSTEM_VOICE_INDEX;
 	}
 
 	private void OnDestroy()
