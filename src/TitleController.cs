@@ -103,22 +103,22 @@ public class TitleController : MonoBehaviour
 		}
 		for (int i = 0; i < buttonList.Count; i++)
 		{
-			bool flag = false;
+			bool isHoverable = false;
 			// Only buttons of the visible menu react to hover; the last button in the list is also
 			// checked while neither menu is active.
 			if (i < MAIN_MENUITEMS_NUM && mainMenu.activeSelf)
 			{
-				flag = true;
+				isHoverable = true;
 			}
 			else if (i >= MAIN_MENUITEMS_NUM && subMenu.activeSelf)
 			{
-				flag = true;
+				isHoverable = true;
 			}
 			else if (i == buttonList.Count - 1)
 			{
-				flag = true;
+				isHoverable = true;
 			}
-			if (flag && inputEvent.Instance.isMouseInGameObject(buttonList[i].gameObject))
+			if (isHoverable && inputEvent.Instance.isMouseInGameObject(buttonList[i].gameObject))
 			{
 				SetSelect(i);
 			}
@@ -127,38 +127,38 @@ public class TitleController : MonoBehaviour
 		// the two menus.
 		if (inputEvent.Instance.isKeyEvent(inputEvent.KEY_EVENT.PUSH_UP))
 		{
-			int num = selectedItem;
+			int nextItem = selectedItem;
 			if (mainMenu.activeSelf)
 			{
-				if (num > 0)
+				if (nextItem > 0)
 				{
-					num--;
+					nextItem--;
 				}
 			}
-			else if (num > MAIN_MENUITEMS_NUM)
+			else if (nextItem > MAIN_MENUITEMS_NUM)
 			{
-				num--;
+				nextItem--;
 			}
-			SetSelect(num);
+			SetSelect(nextItem);
 		}
 		else if (inputEvent.Instance.isKeyEvent(inputEvent.KEY_EVENT.PUSH_DOWN))
 		{
-			int num2 = selectedItem;
+			int nextItem = selectedItem;
 			if (mainMenu.activeSelf)
 			{
-				num2++;
+				nextItem++;
 				// Down on the main menu clamps at 4; on the extras menu it stops at the last
 				// button index.
-				if (num2 >= MAIN_MENUITEMS_NUM)
+				if (nextItem >= MAIN_MENUITEMS_NUM)
 				{
-					num2 = MAIN_MENUITEMS_NUM - 1;
+					nextItem = MAIN_MENUITEMS_NUM - 1;
 				}
 			}
-			else if (num2 < buttonList.Count - 1)
+			else if (nextItem < buttonList.Count - 1)
 			{
-				num2++;
+				nextItem++;
 			}
-			SetSelect(num2);
+			SetSelect(nextItem);
 		}
 		if (inputEvent.Instance.isKeyEvent(inputEvent.KEY_EVENT.PUSH_ENTER))
 		{
@@ -372,7 +372,7 @@ public class TitleController : MonoBehaviour
 	private IEnumerator ChangeMenu(int type, System.Action callback = null)
 	{
 		int step = 0;
-		float totalTime = 0.3f;
+		float shrunkScale = 0.3f;
 		float eachTime = 0.25f;
 		float inTime = 0.25f;
 		inputWait = true;
@@ -384,24 +384,24 @@ public class TitleController : MonoBehaviour
 		else if (type == 1)
 		{
 			// Buttons shrink to 0.3 scale, not to zero, before the other menu grows to full size.
-			buttonObjList[0].transform.DOScale(totalTime, eachTime).OnComplete(delegate
+			buttonObjList[0].transform.DOScale(shrunkScale, eachTime).OnComplete(delegate
 			{
 				step = 1;
 			});
-			buttonObjList[1].transform.DOScale(totalTime, eachTime);
-			buttonObjList[2].transform.DOScale(totalTime, eachTime);
-			buttonObjList[3].transform.DOScale(totalTime, eachTime);
-			buttonObjList[4].transform.DOScale(totalTime, eachTime);
+			buttonObjList[1].transform.DOScale(shrunkScale, eachTime);
+			buttonObjList[2].transform.DOScale(shrunkScale, eachTime);
+			buttonObjList[3].transform.DOScale(shrunkScale, eachTime);
+			buttonObjList[4].transform.DOScale(shrunkScale, eachTime);
 		}
 		else if (type == 2)
 		{
-			buttonObjList[5].transform.DOScale(totalTime, eachTime).OnComplete(delegate
+			buttonObjList[5].transform.DOScale(shrunkScale, eachTime).OnComplete(delegate
 			{
 				step = 1;
 			});
-			buttonObjList[6].transform.DOScale(totalTime, eachTime);
-			buttonObjList[7].transform.DOScale(totalTime, eachTime);
-			buttonObjList[8].transform.DOScale(totalTime, eachTime);
+			buttonObjList[6].transform.DOScale(shrunkScale, eachTime);
+			buttonObjList[7].transform.DOScale(shrunkScale, eachTime);
+			buttonObjList[8].transform.DOScale(shrunkScale, eachTime);
 		}
 		else if (type == 3)
 		{
@@ -458,24 +458,24 @@ public class TitleController : MonoBehaviour
 	private void ApplyLanguageBtn()
 	{
 		int languageIndexNow = LocalizedAssetMgr.Instance.GetLanguageIndexNow();
-		Sprite[] array = spriteBtnImage_ja_jp;
+		Sprite[] btnSprites = spriteBtnImage_ja_jp;
 		switch ((LocalizedAssetMgr.eLanguage)languageIndexNow)
 		{
 			case LocalizedAssetMgr.eLanguage.en_us:
-				array = spriteBtnImage_en_us;
+				btnSprites = spriteBtnImage_en_us;
 				break;
 			case LocalizedAssetMgr.eLanguage.zh_cn:
-				array = spriteBtnImage_zh_cn;
+				btnSprites = spriteBtnImage_zh_cn;
 				break;
 			case LocalizedAssetMgr.eLanguage.zh_tw:
-				array = spriteBtnImage_zh_tw;
+				btnSprites = spriteBtnImage_zh_tw;
 				break;
 		}
 		for (int i = 0; i < buttonObjList.Count; i++)
 		{
-			Image component = buttonObjList[i].GetComponent<Image>();
-			component.sprite = array[i];
-			component.SetNativeSize();
+			Image btnImage = buttonObjList[i].GetComponent<Image>();
+			btnImage.sprite = btnSprites[i];
+			btnImage.SetNativeSize();
 		}
 		MessageDialog.ReloadLocalizedMsg();
 	}
@@ -493,10 +493,7 @@ public class TitleController : MonoBehaviour
 		cmd = new T_AnimCmd();
 		cmd.OnStart(() =>
 		{
-			new List<Image>(new Image[1] { imgCompanyLogo }).ForEach(delegate (Image img)
-			{
-				img.gameObject.SetActive(value: false);
-			});
+			imgCompanyLogo.gameObject.SetActive(false);
 			ease.StartEase(T_Ease.eType.Linear, 10f);
 			col = Color.black;
 			imgBg.color = col;
@@ -545,8 +542,7 @@ public class TitleController : MonoBehaviour
 			float valueNow = ease.GetValueNow();
 			imglogo.color = new Color(1f, 1f, 1f, valueNow);
 
-			bool isEnd = ease.IsEaseEnd();
-			return isEnd;
+			return ease.IsEaseEnd();
 
 		}).OnEnd(() =>
 		{
@@ -590,10 +586,10 @@ public class TitleController : MonoBehaviour
 			if (!inputEvent.stopUpdate)
 			{
 				inputWork();
-				bool flag = selectedOld != selectedItem;
+				bool isSelectChanged = selectedOld != selectedItem;
 				// Any change of selection resets the idle timer; otherwise it grows by frame time.
 				// The timer is not advanced while inputEvent.stopUpdate is set.
-				timeToPlayVideo += (flag ? (0f - timeToPlayVideo) : Time.deltaTime);
+				timeToPlayVideo += (isSelectChanged ? -timeToPlayVideo : Time.deltaTime);
 				selectedOld = selectedItem;
 			}
 			// After 45 seconds with no selection change the demo starts: BGM stops, buttons shrink
@@ -633,7 +629,7 @@ public class TitleController : MonoBehaviour
 				// level 9 gives 1.0. The division is by a float so the result is not truncated.
 				float factor = (userDataUtil.optionSaveData.BGMVolumeLV + 1) / 10f;
 				vpTitleNeutral.clip = rscVideoClip;
-				vpTitleNeutral.SetDirectAudioVolume((ushort)0, factor);
+				vpTitleNeutral.SetDirectAudioVolume(0, factor);
 				// The handler removes itself at the clip's end, so repeated idles do not pile
 				// handlers up.
 				VideoPlayer.EventHandler onDemoEnd = null;
