@@ -131,9 +131,9 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     private class AudioClipData
     {
         // 初期値設定
-        public AudioClipData(string i_filenam, float i_volume)
+        public AudioClipData(string i_filename, float i_volume)
         {
-            filename = i_filenam;
+            filename = i_filename;
             volume = i_volume;
 
             pan = 0.0f;
@@ -196,11 +196,11 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         }
 
         //BGM、NV、音声のボリュームをセーブデータから参照する
-        m_BGMConfigVolume = (float)(userDataUtil.optionSaveData.BGMVolumeLV + 1) * 0.1f;
+        m_BGMConfigVolume = (userDataUtil.optionSaveData.BGMVolumeLV + 1) * 0.1f;
         // Saved levels map as (level + 1) * 0.1: level 0 gives 0.1, level 4 gives 0.5, level 9
         // gives 1.0.
-        m_SEConfigVolume = (float)(userDataUtil.optionSaveData.SEVolumeLV + 1) * 0.1f;
-        m_VoiceConfigVolume = (float)(userDataUtil.optionSaveData.VoiceVolumeLV + 1) * 0.1f;
+        m_SEConfigVolume = (userDataUtil.optionSaveData.SEVolumeLV + 1) * 0.1f;
+        m_VoiceConfigVolume = (userDataUtil.optionSaveData.VoiceVolumeLV + 1) * 0.1f;
 
     }
     /// <summary>
@@ -210,12 +210,12 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     public void UpdateSettingVolume()
     {      
         //BGM、NV、音声のボリュームをセーブデータから参照する
-        m_BGMConfigVolume = (float)(userDataUtil.optionSaveData.BGMVolumeLV + 1) * 0.1f;
-        m_SEConfigVolume = (float)(userDataUtil.optionSaveData.SEVolumeLV + 1) * 0.1f;
-        m_VoiceConfigVolume = (float)(userDataUtil.optionSaveData.VoiceVolumeLV + 1) * 0.1f;
+        m_BGMConfigVolume = (userDataUtil.optionSaveData.BGMVolumeLV + 1) * 0.1f;
+        m_SEConfigVolume = (userDataUtil.optionSaveData.SEVolumeLV + 1) * 0.1f;
+        m_VoiceConfigVolume = (userDataUtil.optionSaveData.VoiceVolumeLV + 1) * 0.1f;
     }
     // AudioSourceを作成
-    private void CreateAudioSouces()
+    private void CreateAudioSources()
     {
         // BGMを作成
         for (int i = 0; i < BGM_CHANNEL_MAX; i++)
@@ -256,7 +256,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     void Start()
     {
         Init();
-        CreateAudioSouces();
+        CreateAudioSources();
 
         // マスターボリュームはサイレントボタンとは関係なく
         // 常に1に保つ
@@ -423,7 +423,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     }
 
     // BGM再生
-    public void PlayBGM(int channel, string filename, bool i_loopFlag = true, float i_volume = 1.0f)
+    public void PlayBGM(int channel, string filename, bool i_loopFlag = true, float i_volume = DEFAULT_BGM_VOLUME)
     {
         if (filename == "") return;
         if (m_nowPlayngBGM[channel] == filename) return;    // 既に再生中の場合戻りもう1度再生させたい時は、StopBGM()を通してからPlayに流さなければならない
@@ -806,9 +806,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     {
         // Only the silent-mode factor; m_masterVolume is applied globally through
         // AudioListener.volume instead.
-        float result = 0;
-        result = m_silentModeVol;
-        return result;
+        return m_silentModeVol;
     }
     private float GetCalculateBGMVolume()
     {
@@ -824,32 +822,26 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
             m_voiceWithBGMVolume = 1.0f;
         }
 
-        float result = 0;
-        result =
+        return
                 GetCalculateMasterVolume()
               * m_BGMConfigVolume 
               * m_BGMMuteVolume 
               * m_voiceWithBGMVolume
               * m_resumeBGMVolume;
-        return result;
     }
     private float GetCalculateSEVolume()
     {
-        float result = 0;
-        result =
+        return
                 GetCalculateMasterVolume()
               * m_SEConfigVolume 
               * m_SEMuteVolume;
-        return result;
     }
     private float GetCalculateVoiceVolume()
     {
-        float result = 0;
-        result =
+        return
                 GetCalculateMasterVolume()
               * m_VoiceConfigVolume 
               * m_VoiceMuteVolume;
-        return result;
     }
 
     public void SetMasterVolume(float i_volume)
