@@ -117,7 +117,7 @@ public class selectDialogControl : MonoBehaviour
 		for (int i = 0; i < buttonTextList.Count; i++)
 		{
 			// The scaled size is truncated, e.g. 25 with a scale of 1.5 gives 37.5, stored as 37.
-			buttonTextList[i].fontSize = (int)((float)iSize * CoordinateDef.FontScale);
+			buttonTextList[i].fontSize = (int)(iSize * CoordinateDef.FontScale);
 		}
 	}
 
@@ -154,13 +154,11 @@ public class selectDialogControl : MonoBehaviour
 	{
 		int iFlag = constValue.GetIntValue(flag);
 		Image img = backgroundBase.GetComponent<Image>();
-		Color fixColor;
 		// The parsed flag is used as the alpha itself; only exactly 1 marks the background as
 		// shown.
-		fixColor = new Color(img.color.r, img.color.g, img.color.b, iFlag);
-		img.color = fixColor;
+		img.color = new Color(img.color.r, img.color.g, img.color.b, iFlag);
 
-		bgColorShow = (iFlag == 1) ? true : false;
+		bgColorShow = iFlag == 1;
 	}
 
 	/// <summary>
