@@ -70,16 +70,16 @@ public static class constValue
             // Splits on + - * / ( ), so "A+2*(B)" becomes A, +, 2, *, (, B, ). Spaces stay inside
             // tokens, so "A " does not match a constant named A.
             List<string> list = new List<string>();
-            char[] sympol = { '+', '-', '*', '/', '(', ')' };
+            char[] symbols = { '+', '-', '*', '/', '(', ')' };
             string numString = "";
             for(int i = 0; i < str.Length; ++i )
             {
                 string checkString = "";
-                for( int j = 0; j < sympol.Length; ++j )
+                for( int j = 0; j < symbols.Length; ++j )
                 {
-                    if( str[i] == sympol[j] )
+                    if( str[i] == symbols[j] )
                     {
-                        checkString += sympol[j];
+                        checkString += symbols[j];
                         break;
                     }
                 }

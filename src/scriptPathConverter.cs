@@ -9,21 +9,21 @@ public static class scriptPathConverter
     public static string GetLocalizedPath()
     {
         // Any language index outside en_us, zh_cn and zh_tw falls back to the Japanese folder.
-        string Path = "AS_ja_jp/AS/";
+        string path = "AS_ja_jp/AS/";
         switch((LocalizedAssetMgr.eLanguage)SingletonMonoBehaviour<LocalizedAssetMgr>.Instance.GetLanguageIndexNow())
         {
             case LocalizedAssetMgr.eLanguage.en_us:
-                Path = "AS_en_us/AS/";
+                path = "AS_en_us/AS/";
             break;
             case LocalizedAssetMgr.eLanguage.zh_cn:
-                Path = "AS_zh_cn/AS/";
+                path = "AS_zh_cn/AS/";
             break;
             case LocalizedAssetMgr.eLanguage.zh_tw:
-                Path = "AS_zh_tw/AS/";
+                path = "AS_zh_tw/AS/";
             break;
             // ja_jp will be default
         }
-        return Path;
+        return path;
     }
 
     public static string findFile(string scriptName)
