@@ -53,6 +53,7 @@ public static class constValue
             return result;
         }
 
+        char[] symbols = { '+', '-', '*', '/', '(', ')' };
         if( constValueTable.ContainsKey( str ) )
         {
             result = constValueTable[ str ].value;
@@ -61,7 +62,7 @@ public static class constValue
         {
             result = userDataUtil.getValue( str );
         }
-        else if( str.StartsWith( "0x" ) && str.IndexOfAny( new[] { '+', '-', '*', '/', '(', ')' } ) < 0 )
+        else if( str.StartsWith( "0x" ) && str.IndexOfAny( symbols ) < 0 )
         {
             result = Convert.ToInt32( str.Substring( 2, ( str.Length - 2 ) ), 16 );
         }
@@ -70,7 +71,6 @@ public static class constValue
             // Splits on + - * / ( ), so "A+2*(B)" becomes A, +, 2, *, (, B, ). Spaces stay inside
             // tokens, so "A " does not match a constant named A.
             List<string> list = new List<string>();
-            char[] symbols = { '+', '-', '*', '/', '(', ')' };
             string numString = "";
             for(int i = 0; i < str.Length; ++i )
             {
